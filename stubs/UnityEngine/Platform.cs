@@ -24,7 +24,7 @@ namespace UnityEngine {
         public static void OpenURL(string url) { Console.WriteLine("[OpenURL] " + url); }
     }
 
-    public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight }
+    public enum ScreenOrientation { Portrait, LandscapeLeft, LandscapeRight }
 
     public static class SleepTimeout {
         public const int NeverSleep = -1;
@@ -67,9 +67,9 @@ namespace UnityEngine {
         }
     }
 
-    public enum KeyCode { Escape, UpArrow, DownArrow, RightArrow, LeftArrow }
+    public enum KeyCode { Escape, UpArrow, RightArrow, LeftArrow }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Stationary, Canceled }
 
     public struct Touch {
         public Vector2 position;
