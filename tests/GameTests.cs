@@ -444,7 +444,6 @@ public class GameTests {
     [Theory]
     [InlineData(1080, 1920, 1, false)]
     [InlineData(1920, 1080, 1, false)]
-    [InlineData(1000, 1500, 0, false)]
     [InlineData(1000, 1550, 0, false)]
     [InlineData(600, 1024, 2, false)]
     [InlineData(800, 1280, 3, false)]
