@@ -53,8 +53,8 @@ public static class Scenes {
         GameObject right = Piece("RightPiece", "Right_Object", player.transform, 1.5f, "pink");
         player.particle_blue = Show(Make("ParticleBlue", left.transform, 0, 0, 0, "Untagged", false), "particle_blue", 2, 2);
         player.particle_pink = Show(Make("ParticlePink", right.transform, 0, 0, 0, "Untagged", false), "particle_pink", 2, 2);
-        player.wallParticle_blue = Show(Make("WallParticleBlue", left.transform, -0.5f, 0, 0, "Untagged", false), "wall_particle_blue", 1, 1);
-        player.wallParticle_pink = Show(Make("WallParticlePink", right.transform, 0.5f, 0, 0, "Untagged", false), "wall_particle_pink", 1, 1);
+        player.wallParticle_blue = Show(Make("WallParticleBlue", left.transform, 0, 0, 0, "Untagged", false), "wall_particle_blue", 1, 1);
+        player.wallParticle_pink = Show(Make("WallParticlePink", right.transform, 0, 0, 0, "Untagged", false), "wall_particle_pink", 1, 1);
         player.playerFollowingParticle_blue = Follower("FollowingParticleBlue", left, "following_blue");
         player.playerFollowingParticle_pink = Follower("FollowingParticlePink", right, "following_pink");
         player.leftObject_OriginalPosition = new Vector3(-1.5f, 0, 0);
@@ -66,8 +66,10 @@ public static class Scenes {
         player.leftBorderOriginalPosition = new Vector3(-4.75f, 0, 0);
         player.rightBorderOriginalPosition = new Vector3(4.75f, 0, 0);
 
-        // The camera follows the left piece, with the controls, borders and labels on it.
-        Transform camera = MainCamera(left.transform, 1.5f, 5);
+        // The camera rises with the left piece at x 0, with the controls, borders and labels on it.
+        GameObject holder = Make("CameraHolder", null, 0, -7);
+        holder.AddComponent<CameraHolder>().piece = left.transform;
+        Transform camera = MainCamera(holder.transform, 0, 5);
         TouchManager_Script touch = camera.gameObject.AddComponent<TouchManager_Script>();
         camera.gameObject.AddComponent<CameraShaker>();
         touch.leftObject = left;
@@ -158,8 +160,8 @@ public static class Scenes {
     static List<GameObject> HurdlePrefabs() {
         return new List<GameObject> {
             Hurdle("Hurdle_1", "Hurdle", 0, 4), Hurdle("Hurdle_2", "Hurdle", 0, 4),
-            Hurdle("Triangle_Big_Left", "Untagged", -2.5f, 5), Hurdle("Triangle_Big_Right", "Untagged", 2.5f, 5),
-            Hurdle("Triangle_Small", "Untagged", -4.5f, 1.5f)
+            Hurdle("Triangle_Big_Left", "Hurdle", -2.5f, 5), Hurdle("Triangle_Big_Right", "Hurdle", 2.5f, 5),
+            Hurdle("Triangle_Small", "Hurdle", -4.5f, 1.5f)
         };
     }
 

@@ -139,7 +139,7 @@ public class Player_Script : MonoBehaviour {
 			}
 			else{
 				wallParticle_blue.SetActive(false);
-				if(wallCollisionSound.isPlaying){
+				if(wallCollisionSound.isPlaying && !wallParticle_pink.activeSelf){
 					wallCollisionSound.Stop();
 				}
 			}
@@ -153,7 +153,7 @@ public class Player_Script : MonoBehaviour {
 			}
 			else{
 				wallParticle_pink.SetActive(false);
-				if(wallCollisionSound.isPlaying){
+				if(wallCollisionSound.isPlaying && !wallParticle_blue.activeSelf){
 					wallCollisionSound.Stop();
 				}
 			}

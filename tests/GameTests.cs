@@ -183,12 +183,19 @@ public class GameTests {
         Assert.Equal(-4.5f, X(Player.leftObject), 1);
         Assert.Equal(-1.5f, X(Player.rightObject), 1);
         Assert.True(X(Player.leftBorder1) < -5.5f && X(Player.rightBorder2) < 4);
-        Assert.True(Player.wallParticle_blue.activeSelf);
+        Assert.True(Player.wallParticle_blue.activeSelf && Player.wallCollisionSound.isPlaying);
         Assert.False(Player.wallParticle_pink.activeSelf);
+        Assert.Equal(0, Camera.main.transform.position.x);
+        Do("release", "wait 0.5");
+        Assert.False(Player.wallCollisionSound.isPlaying);
         Do("hold both", "wait 0.5");
         Assert.Equal(-4.5f, X(Player.leftObject), 1);
         Assert.Equal(4.5f, X(Player.rightObject), 1);
         Assert.True(Player.wallParticle_blue.activeSelf && Player.wallParticle_pink.activeSelf && Player.wallCollisionSound.isPlaying);
+        string look = Game.Command("look");
+        Assert.Contains("camera at (0,", look);
+        Assert.Contains("LeftPiece: sprite piece_blue at (-4.5,", look);
+        Assert.Contains("RightPiece: sprite piece_pink at (4.5,", look);
         Do("release", "wait 0.5");
         Assert.Equal(-1.5f, X(Player.leftObject), 1);
         Assert.Equal(1.5f, X(Player.rightObject), 1);
@@ -213,18 +220,32 @@ public class GameTests {
         Play();
         GameObject line = HurdleManager_Script.instance.speedIncreasingLineRef;
         GameObject text = line.GetComponent<SpeedLine_Script>().speedupText;
+        HurdleManager_Script manager = HurdleManager_Script.instance;
         SteerUntil(() => line.activeSelf);
         float speed = Player.speedCount.y;
+        var before = manager.colorScheme;
         SteerUntil(() => text.activeSelf);
         double shown = EngineHost.time;
         Assert.Equal(speed + 0.04f, Player.speedCount.y, 4);
-        HurdleManager_Script manager = HurdleManager_Script.instance;
-        string scheme = manager.colorScheme.ToString().ToLowerInvariant();
         Color background = new[] { manager.blackBackground, manager.cyanBackground, manager.yellowBackground }[(int)manager.colorScheme];
         Assert.Equal(background, Camera.main.backgroundColor);
-        Assert.All(GameObject.FindGameObjectsWithTag("Hurdle"), h => Assert.StartsWith(scheme, h.GetComponent<SpriteRenderer>().sprite.name));
+        // Every hurdle in play takes the new scheme; later lines are crossed until one changed the
+        // scheme with a triangle in play.
+        bool Recoloured() {
+            string scheme = manager.colorScheme.ToString().ToLowerInvariant();
+            Assert.All(Hurdles, h => Assert.StartsWith(scheme, h.GetComponent<SpriteRenderer>().sprite.name));
+            return manager.colorScheme != before && Hurdles.Any(h => h.name.StartsWith("Triangle"));
+        }
+        bool triangle = Recoloured();
         SteerUntil(() => !text.activeSelf);
         Assert.Equal(1, EngineHost.time - shown, 2);
+        for (int i = 0; i < 10 && !triangle; i++) {
+            before = manager.colorScheme;
+            SteerUntil(() => text.activeSelf);
+            triangle = Recoloured();
+            SteerUntil(() => !text.activeSelf);
+        }
+        Assert.True(triangle);
     }
 
     [Fact]
