@@ -42,6 +42,8 @@ public static class Game {
                 EngineHost.SetKey(KeyCode.Escape, true);
                 EngineHost.Step();
                 EngineHost.SetKey(KeyCode.Escape, false);
+                // A frame with the key up, so that the next back is a new press.
+                EngineHost.Step();
                 return null;
             case "wait":
                 if (!float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))

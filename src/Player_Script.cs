@@ -217,6 +217,7 @@ public class Player_Script : MonoBehaviour {
         print ("enterrrrr ads");
     	AndroidJavaClass jc = new AndroidJavaClass("com.lormera.JigsawValentine.MainActivity");
         jc.CallStatic("showAds");
+        jc.Dispose();
                         Count =0;
         }
         

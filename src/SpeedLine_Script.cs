@@ -20,11 +20,9 @@ public class SpeedLine_Script : MonoBehaviour {
     }
 
     void OnTriggerEnter2D(Collider2D colliderInfo) {
-        // Only in scene 1 do the flag and game over block collection; in other scenes these two
-        // checks are skipped.
-        if (Application.loadedLevel == 1)
-            if (!isCollectionAllowed || Player_Script.instance.isGameOver)
-                return;
+        // The flag blocks collection in every scene; game over only in scene 1.
+        if (!isCollectionAllowed || (Application.loadedLevel == 1 && Player_Script.instance.isGameOver))
+            return;
         if (colliderInfo.CompareTag("Left_Object") || colliderInfo.CompareTag("Right_Object")) {
             // The int overload excludes the upper bound, so this yields 0, 1 or 2, each with 1/3
             // odds; the scheme may repeat the current one.
@@ -119,8 +117,8 @@ public class SpeedLine_Script : MonoBehaviour {
             }
 
 
-            // Cleared once handled, so in scene 1 a second piece entering the same line does
-            // nothing until the object is enabled again.
+            // Cleared once handled, so a second piece entering the same line does nothing until
+            // the object is enabled again.
             isCollectionAllowed = false;
             // Scene 0 is the menu and has no Player_Script, so the menu player is sped up and no
             // text is shown.

@@ -59,12 +59,12 @@ public class UIManagerScript : MonoBehaviour {
 
 	void Update()
 	{
-		// With instructions on, which is also the default, Back always returns to the menu.
+		// In the game with instructions on, which is also the default, Back returns to the menu.
 		// Otherwise it closes the instruction panel, leaves game over, or quits from the main
 		// menu, in that order.
 		if (Input.GetKeyDown (KeyCode.Escape)) {
 			Debug.Log("escape pressed");
-			if(PlayerPrefs.GetInt("isInstructionOn",1) == 1)
+			if(Application.loadedLevel == 1 && PlayerPrefs.GetInt("isInstructionOn",1) == 1)
 			{
 				Application.LoadLevel(0);
 			}
@@ -159,6 +159,12 @@ public class UIManagerScript : MonoBehaviour {
 		gameOverPanel.SetActive(false);
 		Player_Script.instance.initializeObject ();
 		hurdleManager.GetComponent<HurdleManager_Script> ().reInitializeHurdles ();
+		// Ends the last run's high-score particles.
+		StopCoroutine("generateParticleRandomly");
+		if (pinkParticleObject) {
+			Destroy(pinkParticleObject);
+			Destroy(blueParticleObject);
+		}
 
 	}
 

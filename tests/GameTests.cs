@@ -323,6 +323,15 @@ public class GameTests {
         Start();
         Do("back");
         Assert.True(EngineHost.QuitRequested);
+
+        // With instructions on, the default, the menu's rules still hold.
+        Start(("isInstructionOn", 1));
+        Do("tap Instruction");
+        GameObject panel = UI.instructionPanel;
+        Do("back");
+        Assert.False(panel.activeSelf);
+        Do("back");
+        Assert.True(EngineHost.QuitRequested);
     }
 
     [Fact]

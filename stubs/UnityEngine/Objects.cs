@@ -29,6 +29,17 @@ namespace UnityEngine {
             return clone;
         }
 
+        // Removes a game object and its hierarchy from the level at once (Unity waits for the frame's end).
+        public static void Destroy(Object obj) {
+            var target = (GameObject)obj;
+            target.SetActive(false);
+            target.transform.parent = null;
+            var parts = new List<Component>();
+            for (var level = new List<GameObject> { target }; level.Count > 0; level = level.SelectMany(g => g.transform.Cast<Transform>().Select(t => t.gameObject)).ToList())
+                parts.AddRange(level.SelectMany(g => g.components));
+            EngineHost.components.RemoveAll(parts.Contains);
+        }
+
         static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map) {
             var clone = new GameObject(source.name) { tag = source.tag, active = source.active };
             clone.transform.parent = parent;
@@ -113,7 +124,8 @@ namespace UnityEngine {
         internal bool awoken, started;
 
         public void StartCoroutine(IEnumerator routine) { EngineHost.StartCoroutine(this, routine); }
-        public void StartCoroutine(string methodName) { StartCoroutine((IEnumerator)EngineHost.Send(this, methodName)); }
+        public void StartCoroutine(string methodName) { EngineHost.StartCoroutine(this, (IEnumerator)EngineHost.Send(this, methodName), methodName); }
+        public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, methodName); }
         public void Invoke(string methodName, float time) { EngineHost.Schedule(time, () => EngineHost.Send(this, methodName)); }
         public static void print(object message) { Debug.Log(message); }
 

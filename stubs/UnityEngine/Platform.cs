@@ -98,13 +98,16 @@ namespace UnityEngine {
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { Active.ReportProgress(achievementID, progress, callback); }
     }
 
-    public class AndroidJavaClass {
+    public class AndroidJavaClass : IDisposable {
         readonly string className;
         public AndroidJavaClass(string className) { this.className = className; }
 
         public void CallStatic(string methodName, params object[] args) {
             Console.WriteLine("[Android] " + className + "." + methodName + "(" + string.Join(", ", args) + ")");
         }
+
+        // No Java reference is held here, so there is nothing to release.
+        public void Dispose() { }
     }
 }
 
