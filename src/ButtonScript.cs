@@ -51,7 +51,7 @@ public class ButtonScript : MonoBehaviour {
 		{
 			if(isClickedAllowed)
 			{
-				setOrignalScale();
+				restoreOriginalScale();
 			}
 			// The action fires on release even when shrinking is not allowed.
 			ButtonClicked();
@@ -64,10 +64,10 @@ public class ButtonScript : MonoBehaviour {
 	/// </summary>
 	void OnMouseExit()
 	{
-		setOrignalScale ();
+		restoreOriginalScale ();
 	}
 
-	void setOrignalScale()
+	void restoreOriginalScale()
 	{
 		transform.localScale = originalScale;
 

@@ -26,7 +26,7 @@ public class Hurdle_Script : MonoBehaviour {
 			Player_Script.instance.setLastObstacleHit (this.gameObject.name);
 			Camera.main.GetComponent<CameraShaker> ().Shake ();
 			Player_Script.instance.isGameOver = true;
-			SoundManager.instance.playhurdelCollisionSound ();
+			SoundManager.instance.playHurdleCollisionSound ();
 			Invoke ("loadGameOverScene",0.1f);
 		}
 

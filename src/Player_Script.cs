@@ -4,7 +4,7 @@ using UnityEngine.SocialPlatforms;
 
 public class Player_Script : MonoBehaviour {
 
-    public static int Count = 0;
+    public static int gameOverCount = 0;
  
     // for static member access
 	public static Player_Script instance = null;
@@ -211,14 +211,14 @@ public class Player_Script : MonoBehaviour {
 		yield return new WaitForSeconds (0.1f);
 		UIManagerScript.instance.showGameOverPanel ();
 		print ("enterrrrr");
-		Count++;
-		if (Count == 5)
+		gameOverCount++;
+		if (gameOverCount == 5)
 						{
         print ("enterrrrr ads");
     	AndroidJavaClass jc = new AndroidJavaClass("com.lormera.JigsawValentine.MainActivity");
         jc.CallStatic("showAds");
         jc.Dispose();
-                        Count =0;
+                        gameOverCount =0;
         }
         
     }
@@ -270,7 +270,7 @@ public class Player_Script : MonoBehaviour {
         rightObjPosition = position;
     }
 
-    public void setRightBorderTargrtPosition(Vector3 position) {
+    public void setRightBorderTargetPosition(Vector3 position) {
         rightBorderPosition = position;
     }
 

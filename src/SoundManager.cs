@@ -53,7 +53,7 @@ public class SoundManager : MonoBehaviour {
 		}
 	}
 
-	public void playhurdelCollisionSound()
+	public void playHurdleCollisionSound()
 	{
 		if (PlayerPrefs.GetInt ("isSoundOn",1) == 1) 
 			gameObject.GetComponent<AudioSource> ().PlayOneShot (hurdleCollisionMusic);

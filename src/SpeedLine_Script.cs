@@ -52,65 +52,65 @@ public class SpeedLine_Script : MonoBehaviour {
             // Instantiate adds, so renaming a prefab silently stops its recolouring; a hurdle with
             // any other name keeps its sprite.
             GameObject[] hurdleObjects = GameObject.FindGameObjectsWithTag("Hurdle");
-            foreach (GameObject hurldeObject in hurdleObjects) {
-                if (hurldeObject.name.ToString().Equals("Hurdle_1(Clone)")) {
+            foreach (GameObject hurdleObject in hurdleObjects) {
+                if (hurdleObject.name.ToString().Equals("Hurdle_1(Clone)")) {
                     switch (HurdleManager_Script.instance.colorScheme) {
                         case HurdleManager_Script.ColorScheme.BLACK:
-                            hurldeObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.blackHurdle1;
+                            hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.blackHurdle1;
                             break;
                         case HurdleManager_Script.ColorScheme.CYAN:
-                            hurldeObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.cyanHurdle1;
+                            hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.cyanHurdle1;
                             break;
                         case HurdleManager_Script.ColorScheme.YELLOW:
-                            hurldeObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.yellowHurdle1;
+                            hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.yellowHurdle1;
                             break;
                     }
-                } else if (hurldeObject.name.ToString().Equals("Hurdle_2(Clone)")) {
+                } else if (hurdleObject.name.ToString().Equals("Hurdle_2(Clone)")) {
                     switch (HurdleManager_Script.instance.colorScheme) {
                         case HurdleManager_Script.ColorScheme.BLACK:
-                            hurldeObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.blackHurdle2;
+                            hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.blackHurdle2;
                             break;
                         case HurdleManager_Script.ColorScheme.CYAN:
-                            hurldeObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.cyanHurdle2;
+                            hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.cyanHurdle2;
                             break;
                         case HurdleManager_Script.ColorScheme.YELLOW:
-                            hurldeObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.yellowHurdle2;
+                            hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.yellowHurdle2;
                             break;
                     }
-                } else if (hurldeObject.name.ToString().Equals("Triangle_Big_Left(Clone)")) {
+                } else if (hurdleObject.name.ToString().Equals("Triangle_Big_Left(Clone)")) {
                     switch (HurdleManager_Script.instance.colorScheme) {
                         case HurdleManager_Script.ColorScheme.BLACK:
-                            hurldeObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.blackTriangleBigLeft;
+                            hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.blackTriangleBigLeft;
                             break;
                         case HurdleManager_Script.ColorScheme.CYAN:
-                            hurldeObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.cyanTriangleBigLeft;
+                            hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.cyanTriangleBigLeft;
                             break;
                         case HurdleManager_Script.ColorScheme.YELLOW:
-                            hurldeObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.yellowTriangleBigLeft;
+                            hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.yellowTriangleBigLeft;
                             break;
                     }
-                } else if (hurldeObject.name.ToString().Equals("Triangle_Big_Right(Clone)")) {
+                } else if (hurdleObject.name.ToString().Equals("Triangle_Big_Right(Clone)")) {
                     switch (HurdleManager_Script.instance.colorScheme) {
                         case HurdleManager_Script.ColorScheme.BLACK:
-                            hurldeObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.blackTirangleBigRight;
+                            hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.blackTirangleBigRight;
                             break;
                         case HurdleManager_Script.ColorScheme.CYAN:
-                            hurldeObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.cyanTirangleBigRight;
+                            hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.cyanTirangleBigRight;
                             break;
                         case HurdleManager_Script.ColorScheme.YELLOW:
-                            hurldeObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.yellowTirangleBigRight;
+                            hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.yellowTirangleBigRight;
                             break;
                     }
-                } else if (hurldeObject.name.ToString().Equals("Triangle_Small(Clone)")) {
+                } else if (hurdleObject.name.ToString().Equals("Triangle_Small(Clone)")) {
                     switch (HurdleManager_Script.instance.colorScheme) {
                         case HurdleManager_Script.ColorScheme.BLACK:
-                            hurldeObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.blackTriangleSmall;
+                            hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.blackTriangleSmall;
                             break;
                         case HurdleManager_Script.ColorScheme.CYAN:
-                            hurldeObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.cyanTriangleSmall;
+                            hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.cyanTriangleSmall;
                             break;
                         case HurdleManager_Script.ColorScheme.YELLOW:
-                            hurldeObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.yellowTriangleSmall;
+                            hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.yellowTriangleSmall;
                             break;
                     }
                 }

@@ -91,7 +91,7 @@ public class TouchManager_Script : MonoBehaviour {
             Player_Script.instance.setLeftObjectTargetPosition(Player_Script.instance.leftObjectXtremeLeft);  //set targetposition of LEFT object to XtremeLeft
             Player_Script.instance.setRightObjectTargetPosition(Player_Script.instance.rightObjectXtremeLeft);  //set targetposition of RIGHT object to XtremeLeft
             Player_Script.instance.setLeftBorderTargetPosition(Player_Script.instance.leftBorderLeftPosition);
-            Player_Script.instance.setRightBorderTargrtPosition(Player_Script.instance.rightBorderLeftPosition);
+            Player_Script.instance.setRightBorderTargetPosition(Player_Script.instance.rightBorderLeftPosition);
             if (showInstruction && currentInstructionIndex == 0) {
                 instructionObjects[currentInstructionIndex].SetActive(false);
                 currentInstructionIndex += 1;
@@ -101,7 +101,7 @@ public class TouchManager_Script : MonoBehaviour {
             Player_Script.instance.setRightObjectTargetPosition(Player_Script.instance.rightObjectXtremeRight);  //set targetposition of RIGHT object to XtremeRight
             Player_Script.instance.setLeftObjectTargetPosition(Player_Script.instance.leftObjectXtremeRight);
             Player_Script.instance.setLeftBorderTargetPosition(Player_Script.instance.leftBorderRightPosition);
-            Player_Script.instance.setRightBorderTargrtPosition(Player_Script.instance.rightBorderRightPosition);
+            Player_Script.instance.setRightBorderTargetPosition(Player_Script.instance.rightBorderRightPosition);
             if (showInstruction && currentInstructionIndex == 1) {
                 instructionObjects[currentInstructionIndex].SetActive(false);
                 currentInstructionIndex += 1;
@@ -112,7 +112,7 @@ public class TouchManager_Script : MonoBehaviour {
             Player_Script.instance.setRightObjectTargetPosition(Player_Script.instance.RightObjectRightPosition);
             Player_Script.instance.setLeftObjectTargetPosition(Player_Script.instance.leftObjectLeftPosition);
             Player_Script.instance.setLeftBorderTargetPosition(Player_Script.instance.leftBorderOriginalPosition);
-            Player_Script.instance.setRightBorderTargrtPosition(Player_Script.instance.rightBorderOriginalPosition);
+            Player_Script.instance.setRightBorderTargetPosition(Player_Script.instance.rightBorderOriginalPosition);
             if (showInstruction && currentInstructionIndex == 2) {
                 instructionObjects[currentInstructionIndex].SetActive(false);
                 currentInstructionIndex += 1;
@@ -133,8 +133,8 @@ public class TouchManager_Script : MonoBehaviour {
     void touchActionPerformed(Touch touch, int touchCount) {
         // Read fresh per touch: with two touches in one frame, the second call sees the direction
         // the first call just set.
-        int leftObjectPosition = leftObject.GetComponent<Animator>().GetInteger("direction");
-        int rightObjectPosition = rightObject.GetComponent<Animator>().GetInteger("direction");
+        int leftObjectDirection = leftObject.GetComponent<Animator>().GetInteger("direction");
+        int rightObjectDirection = rightObject.GetComponent<Animator>().GetInteger("direction");
 
         RaycastHit hit;
         // Physics.Raycast only hits 3D colliders, so the buttons need 3D colliders; 2D colliders
@@ -156,7 +156,7 @@ public class TouchManager_Script : MonoBehaviour {
                         Player_Script.instance.setLeftObjectTargetPosition(Player_Script.instance.leftObjectXtremeLeft);  //set targetposition of LEFT object to XtremeLeft
                         Player_Script.instance.setRightObjectTargetPosition(Player_Script.instance.rightObjectXtremeLeft);  //set targetposition of RIGHT object to XtremeLeft
                         Player_Script.instance.setLeftBorderTargetPosition(Player_Script.instance.leftBorderLeftPosition);
-                        Player_Script.instance.setRightBorderTargrtPosition(Player_Script.instance.rightBorderLeftPosition);
+                        Player_Script.instance.setRightBorderTargetPosition(Player_Script.instance.rightBorderLeftPosition);
 
                         if (showInstruction && currentInstructionIndex == 0) {
                             instructionObjects[currentInstructionIndex].SetActive(false);
@@ -166,14 +166,14 @@ public class TouchManager_Script : MonoBehaviour {
                         }
                         // Direction values not listed here leave the parameter unchanged; for
                         // example a press while it is already 1 or 6 changes nothing.
-                        if (leftObjectPosition == 2 || leftObjectPosition == 4 || leftObjectPosition == 0) {
+                        if (leftObjectDirection == 2 || leftObjectDirection == 4 || leftObjectDirection == 0) {
                             leftObject.GetComponent<Animator>().SetInteger("direction", 1);
-                        } else if (leftObjectPosition == 3 || leftObjectPosition == 5) {
+                        } else if (leftObjectDirection == 3 || leftObjectDirection == 5) {
                             leftObject.GetComponent<Animator>().SetInteger("direction", 6);
                         }
-                        if (rightObjectPosition == 2 || rightObjectPosition == 4 || rightObjectPosition == 0) {
+                        if (rightObjectDirection == 2 || rightObjectDirection == 4 || rightObjectDirection == 0) {
                             rightObject.GetComponent<Animator>().SetInteger("direction", 1);
-                        } else if (rightObjectPosition == 3 || rightObjectPosition == 5) {
+                        } else if (rightObjectDirection == 3 || rightObjectDirection == 5) {
                             rightObject.GetComponent<Animator>().SetInteger("direction", 6);
                         }
                     } else {
@@ -189,20 +189,20 @@ public class TouchManager_Script : MonoBehaviour {
                         }
 
                         Player_Script.instance.setLeftBorderTargetPosition(Player_Script.instance.leftBorderOriginalPosition);
-                        Player_Script.instance.setRightBorderTargrtPosition(Player_Script.instance.rightBorderOriginalPosition);
+                        Player_Script.instance.setRightBorderTargetPosition(Player_Script.instance.rightBorderOriginalPosition);
 
 
-                        if (leftObjectPosition == 2 || leftObjectPosition == 4 || leftObjectPosition == 0) {
+                        if (leftObjectDirection == 2 || leftObjectDirection == 4 || leftObjectDirection == 0) {
                             leftObject.GetComponent<Animator>().SetInteger("direction", 1);
-                        } else if (leftObjectPosition == 3 || leftObjectPosition == 5) {
+                        } else if (leftObjectDirection == 3 || leftObjectDirection == 5) {
                             leftObject.GetComponent<Animator>().SetInteger("direction", 6);
                         }
-                        if (rightObjectPosition == 2 || rightObjectPosition == 4 || rightObjectPosition == 0) {
+                        if (rightObjectDirection == 2 || rightObjectDirection == 4 || rightObjectDirection == 0) {
                             // The right piece's direction is set the same way by both buttons in
                             // the two-finger case, so the order in which the two touches arrive
                             // does not matter.
                             rightObject.GetComponent<Animator>().SetInteger("direction", 3);
-                        } else if (rightObjectPosition == 1 || rightObjectPosition == 6) {
+                        } else if (rightObjectDirection == 1 || rightObjectDirection == 6) {
                             rightObject.GetComponent<Animator>().SetInteger("direction", 5);
                         }
                     }
@@ -217,21 +217,21 @@ public class TouchManager_Script : MonoBehaviour {
 
                         Player_Script.instance.setLeftObjectTargetPosition(Player_Script.instance.leftObjectXtremeRight);
                         Player_Script.instance.setLeftBorderTargetPosition(Player_Script.instance.leftBorderRightPosition);
-                        Player_Script.instance.setRightBorderTargrtPosition(Player_Script.instance.rightBorderRightPosition);
+                        Player_Script.instance.setRightBorderTargetPosition(Player_Script.instance.rightBorderRightPosition);
                         if (showInstruction && currentInstructionIndex == 1) {
                             instructionObjects[currentInstructionIndex].SetActive(false);
                             currentInstructionIndex += 1;
                             instructionObjects[currentInstructionIndex].SetActive(true);
                         }
 
-                        if (leftObjectPosition == 2 || leftObjectPosition == 4 || leftObjectPosition == 0) {
+                        if (leftObjectDirection == 2 || leftObjectDirection == 4 || leftObjectDirection == 0) {
                             leftObject.GetComponent<Animator>().SetInteger("direction", 3);
-                        } else if (leftObjectPosition == 1 || leftObjectPosition == 6) {
+                        } else if (leftObjectDirection == 1 || leftObjectDirection == 6) {
                             leftObject.GetComponent<Animator>().SetInteger("direction", 5);
                         }
-                        if (rightObjectPosition == 2 || rightObjectPosition == 4 || rightObjectPosition == 0) {
+                        if (rightObjectDirection == 2 || rightObjectDirection == 4 || rightObjectDirection == 0) {
                             rightObject.GetComponent<Animator>().SetInteger("direction", 3);
-                        } else if (rightObjectPosition == 1 || rightObjectPosition == 6) {
+                        } else if (rightObjectDirection == 1 || rightObjectDirection == 6) {
                             rightObject.GetComponent<Animator>().SetInteger("direction", 5);
                         }
 
@@ -244,16 +244,16 @@ public class TouchManager_Script : MonoBehaviour {
                             instructionObjects[currentInstructionIndex].SetActive(true);
                         }
                         Player_Script.instance.setLeftBorderTargetPosition(Player_Script.instance.leftBorderOriginalPosition);
-                        Player_Script.instance.setRightBorderTargrtPosition(Player_Script.instance.rightBorderOriginalPosition);
+                        Player_Script.instance.setRightBorderTargetPosition(Player_Script.instance.rightBorderOriginalPosition);
 
-                        if (leftObjectPosition == 2 || leftObjectPosition == 4 || leftObjectPosition == 0) {
+                        if (leftObjectDirection == 2 || leftObjectDirection == 4 || leftObjectDirection == 0) {
                             leftObject.GetComponent<Animator>().SetInteger("direction", 1);
-                        } else if (leftObjectPosition == 3 || leftObjectPosition == 5) {
+                        } else if (leftObjectDirection == 3 || leftObjectDirection == 5) {
                             leftObject.GetComponent<Animator>().SetInteger("direction", 6);
                         }
-                        if (rightObjectPosition == 2 || rightObjectPosition == 4 || rightObjectPosition == 0) {
+                        if (rightObjectDirection == 2 || rightObjectDirection == 4 || rightObjectDirection == 0) {
                             rightObject.GetComponent<Animator>().SetInteger("direction", 3);
-                        } else if (rightObjectPosition == 1 || rightObjectPosition == 6) {
+                        } else if (rightObjectDirection == 1 || rightObjectDirection == 6) {
                             rightObject.GetComponent<Animator>().SetInteger("direction", 5);
                         }
                     }

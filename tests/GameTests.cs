@@ -21,7 +21,7 @@ public class GameTests {
         foreach (var setting in settings)
             PlayerPrefs.SetInt(setting.key, setting.value);
         PlayGamesPlatform.RefuseSignIn = false;
-        Player_Script.Count = 0;
+        Player_Script.gameOverCount = 0;
         Game.Start();
     }
 
