@@ -288,22 +288,22 @@ public class Player_Script : MonoBehaviour {
 		int leftMovementType = leftObject.GetComponent<Animator>().GetInteger("direction");
 		int rightMovementType = rightObject.GetComponent<Animator>().GetInteger("direction");
 
-		if(leftMovementType == 1 || leftMovementType == 6) {
+		if(leftMovementType == PlayerMovementDirection.CENTER_TO_LEFT || leftMovementType == 6) {
 
-			leftObject.GetComponent<Animator>().SetInteger("direction",2);
+			leftObject.GetComponent<Animator>().SetInteger("direction",PlayerMovementDirection.LEFT_TO_CENTER);
 		}
-		else if(leftMovementType == 3 || leftMovementType == 5) {
+		else if(leftMovementType == PlayerMovementDirection.CENTER_TO_RIGHT || leftMovementType == 5) {
 
-			leftObject.GetComponent<Animator>().SetInteger("direction",4);
+			leftObject.GetComponent<Animator>().SetInteger("direction",PlayerMovementDirection.RIGHT_TO_CENTER);
 		}
 
-		if(rightMovementType == 1 || rightMovementType == 6) {
+		if(rightMovementType == PlayerMovementDirection.CENTER_TO_LEFT || rightMovementType == 6) {
 			
-			rightObject.GetComponent<Animator>().SetInteger("direction",2);
+			rightObject.GetComponent<Animator>().SetInteger("direction",PlayerMovementDirection.LEFT_TO_CENTER);
 		}
-		else if(rightMovementType == 3 || rightMovementType == 5) {
+		else if(rightMovementType == PlayerMovementDirection.CENTER_TO_RIGHT || rightMovementType == 5) {
 			
-			rightObject.GetComponent<Animator>().SetInteger("direction",4);
+			rightObject.GetComponent<Animator>().SetInteger("direction",PlayerMovementDirection.RIGHT_TO_CENTER);
 		}
 		
 		setRightObjectTargetPosition (instance.rightObject_OriginalPosition);

@@ -166,14 +166,14 @@ public class TouchManager_Script : MonoBehaviour {
                         }
                         // Direction values not listed here leave the parameter unchanged; for
                         // example a press while it is already 1 or 6 changes nothing.
-                        if (leftObjectDirection == 2 || leftObjectDirection == 4 || leftObjectDirection == 0) {
-                            leftObject.GetComponent<Animator>().SetInteger("direction", 1);
-                        } else if (leftObjectDirection == 3 || leftObjectDirection == 5) {
+                        if (leftObjectDirection == PlayerMovementDirection.LEFT_TO_CENTER || leftObjectDirection == PlayerMovementDirection.RIGHT_TO_CENTER || leftObjectDirection == 0) {
+                            leftObject.GetComponent<Animator>().SetInteger("direction", PlayerMovementDirection.CENTER_TO_LEFT);
+                        } else if (leftObjectDirection == PlayerMovementDirection.CENTER_TO_RIGHT || leftObjectDirection == 5) {
                             leftObject.GetComponent<Animator>().SetInteger("direction", 6);
                         }
-                        if (rightObjectDirection == 2 || rightObjectDirection == 4 || rightObjectDirection == 0) {
-                            rightObject.GetComponent<Animator>().SetInteger("direction", 1);
-                        } else if (rightObjectDirection == 3 || rightObjectDirection == 5) {
+                        if (rightObjectDirection == PlayerMovementDirection.LEFT_TO_CENTER || rightObjectDirection == PlayerMovementDirection.RIGHT_TO_CENTER || rightObjectDirection == 0) {
+                            rightObject.GetComponent<Animator>().SetInteger("direction", PlayerMovementDirection.CENTER_TO_LEFT);
+                        } else if (rightObjectDirection == PlayerMovementDirection.CENTER_TO_RIGHT || rightObjectDirection == 5) {
                             rightObject.GetComponent<Animator>().SetInteger("direction", 6);
                         }
                     } else {
@@ -192,17 +192,17 @@ public class TouchManager_Script : MonoBehaviour {
                         Player_Script.instance.setRightBorderTargetPosition(Player_Script.instance.rightBorderOriginalPosition);
 
 
-                        if (leftObjectDirection == 2 || leftObjectDirection == 4 || leftObjectDirection == 0) {
-                            leftObject.GetComponent<Animator>().SetInteger("direction", 1);
-                        } else if (leftObjectDirection == 3 || leftObjectDirection == 5) {
+                        if (leftObjectDirection == PlayerMovementDirection.LEFT_TO_CENTER || leftObjectDirection == PlayerMovementDirection.RIGHT_TO_CENTER || leftObjectDirection == 0) {
+                            leftObject.GetComponent<Animator>().SetInteger("direction", PlayerMovementDirection.CENTER_TO_LEFT);
+                        } else if (leftObjectDirection == PlayerMovementDirection.CENTER_TO_RIGHT || leftObjectDirection == 5) {
                             leftObject.GetComponent<Animator>().SetInteger("direction", 6);
                         }
-                        if (rightObjectDirection == 2 || rightObjectDirection == 4 || rightObjectDirection == 0) {
+                        if (rightObjectDirection == PlayerMovementDirection.LEFT_TO_CENTER || rightObjectDirection == PlayerMovementDirection.RIGHT_TO_CENTER || rightObjectDirection == 0) {
                             // The right piece's direction is set the same way by both buttons in
                             // the two-finger case, so the order in which the two touches arrive
                             // does not matter.
-                            rightObject.GetComponent<Animator>().SetInteger("direction", 3);
-                        } else if (rightObjectDirection == 1 || rightObjectDirection == 6) {
+                            rightObject.GetComponent<Animator>().SetInteger("direction", PlayerMovementDirection.CENTER_TO_RIGHT);
+                        } else if (rightObjectDirection == PlayerMovementDirection.CENTER_TO_LEFT || rightObjectDirection == 6) {
                             rightObject.GetComponent<Animator>().SetInteger("direction", 5);
                         }
                     }
@@ -224,14 +224,14 @@ public class TouchManager_Script : MonoBehaviour {
                             instructionObjects[currentInstructionIndex].SetActive(true);
                         }
 
-                        if (leftObjectDirection == 2 || leftObjectDirection == 4 || leftObjectDirection == 0) {
-                            leftObject.GetComponent<Animator>().SetInteger("direction", 3);
-                        } else if (leftObjectDirection == 1 || leftObjectDirection == 6) {
+                        if (leftObjectDirection == PlayerMovementDirection.LEFT_TO_CENTER || leftObjectDirection == PlayerMovementDirection.RIGHT_TO_CENTER || leftObjectDirection == 0) {
+                            leftObject.GetComponent<Animator>().SetInteger("direction", PlayerMovementDirection.CENTER_TO_RIGHT);
+                        } else if (leftObjectDirection == PlayerMovementDirection.CENTER_TO_LEFT || leftObjectDirection == 6) {
                             leftObject.GetComponent<Animator>().SetInteger("direction", 5);
                         }
-                        if (rightObjectDirection == 2 || rightObjectDirection == 4 || rightObjectDirection == 0) {
-                            rightObject.GetComponent<Animator>().SetInteger("direction", 3);
-                        } else if (rightObjectDirection == 1 || rightObjectDirection == 6) {
+                        if (rightObjectDirection == PlayerMovementDirection.LEFT_TO_CENTER || rightObjectDirection == PlayerMovementDirection.RIGHT_TO_CENTER || rightObjectDirection == 0) {
+                            rightObject.GetComponent<Animator>().SetInteger("direction", PlayerMovementDirection.CENTER_TO_RIGHT);
+                        } else if (rightObjectDirection == PlayerMovementDirection.CENTER_TO_LEFT || rightObjectDirection == 6) {
                             rightObject.GetComponent<Animator>().SetInteger("direction", 5);
                         }
 
@@ -246,14 +246,14 @@ public class TouchManager_Script : MonoBehaviour {
                         Player_Script.instance.setLeftBorderTargetPosition(Player_Script.instance.leftBorderOriginalPosition);
                         Player_Script.instance.setRightBorderTargetPosition(Player_Script.instance.rightBorderOriginalPosition);
 
-                        if (leftObjectDirection == 2 || leftObjectDirection == 4 || leftObjectDirection == 0) {
-                            leftObject.GetComponent<Animator>().SetInteger("direction", 1);
-                        } else if (leftObjectDirection == 3 || leftObjectDirection == 5) {
+                        if (leftObjectDirection == PlayerMovementDirection.LEFT_TO_CENTER || leftObjectDirection == PlayerMovementDirection.RIGHT_TO_CENTER || leftObjectDirection == 0) {
+                            leftObject.GetComponent<Animator>().SetInteger("direction", PlayerMovementDirection.CENTER_TO_LEFT);
+                        } else if (leftObjectDirection == PlayerMovementDirection.CENTER_TO_RIGHT || leftObjectDirection == 5) {
                             leftObject.GetComponent<Animator>().SetInteger("direction", 6);
                         }
-                        if (rightObjectDirection == 2 || rightObjectDirection == 4 || rightObjectDirection == 0) {
-                            rightObject.GetComponent<Animator>().SetInteger("direction", 3);
-                        } else if (rightObjectDirection == 1 || rightObjectDirection == 6) {
+                        if (rightObjectDirection == PlayerMovementDirection.LEFT_TO_CENTER || rightObjectDirection == PlayerMovementDirection.RIGHT_TO_CENTER || rightObjectDirection == 0) {
+                            rightObject.GetComponent<Animator>().SetInteger("direction", PlayerMovementDirection.CENTER_TO_RIGHT);
+                        } else if (rightObjectDirection == PlayerMovementDirection.CENTER_TO_LEFT || rightObjectDirection == 6) {
                             rightObject.GetComponent<Animator>().SetInteger("direction", 5);
                         }
                     }
