@@ -8,7 +8,7 @@ public class FixedRatio : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		float target = 0.5625f; // 16:9
-		float currentRatio = (float)Screen.width/(float)Screen.height;
+		float currentRatio = (float)Screen.width/Screen.height;
 		// For example, 1080x2160 gives 0.5/0.5625 ≈ 0.889: full width, 0.889 height, 0.056 bars.
 		float ratio = currentRatio / target;
 		Camera camera = GetComponent<tk2dCamera>().camera;

@@ -99,7 +99,7 @@ public class HurdleManager_Script : MonoBehaviour {
 
 		currentHurdle.SetActive (true);
 
-		if(currentHurdle.name.ToString().Equals("Hurdle_1(Clone)"))
+		if(currentHurdle.name.Equals("Hurdle_1(Clone)"))
 		{
 			if(colorScheme == ColorScheme.BLACK){
 				currentHurdle.GetComponent<SpriteRenderer>().sprite = blackHurdle1;
@@ -111,7 +111,7 @@ public class HurdleManager_Script : MonoBehaviour {
 				currentHurdle.GetComponent<SpriteRenderer>().sprite = yellowHurdle1;
 			}
 		}
-		else if(currentHurdle.name.ToString().Equals("Hurdle_2(Clone)"))
+		else if(currentHurdle.name.Equals("Hurdle_2(Clone)"))
 		{
 			if(colorScheme == ColorScheme.BLACK){
 		
@@ -125,7 +125,7 @@ public class HurdleManager_Script : MonoBehaviour {
 				currentHurdle.GetComponent<SpriteRenderer>().sprite = yellowHurdle2;
 			}
 		}
-		else if(currentHurdle.name.ToString().Equals("Triangle_Big_Left(Clone)"))
+		else if(currentHurdle.name.Equals("Triangle_Big_Left(Clone)"))
 		{
 			if(colorScheme == ColorScheme.BLACK) {
 				
@@ -141,7 +141,7 @@ public class HurdleManager_Script : MonoBehaviour {
 				
 			}
 		}
-		else if(currentHurdle.name.ToString().Equals("Triangle_Big_Right(Clone)"))
+		else if(currentHurdle.name.Equals("Triangle_Big_Right(Clone)"))
 		{
 			if(colorScheme == ColorScheme.BLACK) {
 				
@@ -157,7 +157,7 @@ public class HurdleManager_Script : MonoBehaviour {
 				
 			}	
 		}
-		else if(currentHurdle.name.ToString().Equals("Triangle_Small(Clone)"))
+		else if(currentHurdle.name.Equals("Triangle_Small(Clone)"))
 		{
 			if(colorScheme == ColorScheme.BLACK) {
 				

@@ -11,7 +11,7 @@ public class PointObject_Script : MonoBehaviour {
 
 	void OnEnable() {
 		isCollectionAllowed = true;
-		parentObjectName = this.gameObject.transform.parent.gameObject.name.ToString ();
+		parentObjectName = this.gameObject.transform.parent.gameObject.name;
 	}
 	
 	void OnTriggerEnter2D (Collider2D colliderInfo) {

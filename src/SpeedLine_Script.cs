@@ -53,7 +53,7 @@ public class SpeedLine_Script : MonoBehaviour {
             // any other name keeps its sprite.
             GameObject[] hurdleObjects = GameObject.FindGameObjectsWithTag("Hurdle");
             foreach (GameObject hurdleObject in hurdleObjects) {
-                if (hurdleObject.name.ToString().Equals("Hurdle_1(Clone)")) {
+                if (hurdleObject.name.Equals("Hurdle_1(Clone)")) {
                     switch (HurdleManager_Script.instance.colorScheme) {
                         case HurdleManager_Script.ColorScheme.BLACK:
                             hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.blackHurdle1;
@@ -65,7 +65,7 @@ public class SpeedLine_Script : MonoBehaviour {
                             hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.yellowHurdle1;
                             break;
                     }
-                } else if (hurdleObject.name.ToString().Equals("Hurdle_2(Clone)")) {
+                } else if (hurdleObject.name.Equals("Hurdle_2(Clone)")) {
                     switch (HurdleManager_Script.instance.colorScheme) {
                         case HurdleManager_Script.ColorScheme.BLACK:
                             hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.blackHurdle2;
@@ -77,7 +77,7 @@ public class SpeedLine_Script : MonoBehaviour {
                             hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.yellowHurdle2;
                             break;
                     }
-                } else if (hurdleObject.name.ToString().Equals("Triangle_Big_Left(Clone)")) {
+                } else if (hurdleObject.name.Equals("Triangle_Big_Left(Clone)")) {
                     switch (HurdleManager_Script.instance.colorScheme) {
                         case HurdleManager_Script.ColorScheme.BLACK:
                             hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.blackTriangleBigLeft;
@@ -89,7 +89,7 @@ public class SpeedLine_Script : MonoBehaviour {
                             hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.yellowTriangleBigLeft;
                             break;
                     }
-                } else if (hurdleObject.name.ToString().Equals("Triangle_Big_Right(Clone)")) {
+                } else if (hurdleObject.name.Equals("Triangle_Big_Right(Clone)")) {
                     switch (HurdleManager_Script.instance.colorScheme) {
                         case HurdleManager_Script.ColorScheme.BLACK:
                             hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.blackTirangleBigRight;
@@ -101,7 +101,7 @@ public class SpeedLine_Script : MonoBehaviour {
                             hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.yellowTirangleBigRight;
                             break;
                     }
-                } else if (hurdleObject.name.ToString().Equals("Triangle_Small(Clone)")) {
+                } else if (hurdleObject.name.Equals("Triangle_Small(Clone)")) {
                     switch (HurdleManager_Script.instance.colorScheme) {
                         case HurdleManager_Script.ColorScheme.BLACK:
                             hurdleObject.GetComponent<SpriteRenderer>().sprite = HurdleManager_Script.instance.blackTriangleSmall;

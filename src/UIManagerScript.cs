@@ -402,7 +402,7 @@ public class UIManagerScript : MonoBehaviour {
 		// The shared text includes the score only in GameScene.
 		if(Application.loadedLevelName == "GameScene")
 		{
-			description = "Yay! I just scored " + Player_Script.instance.getScore().ToString() + " in RIP Jellybean. Looking for challenges? Sign up for the grand one.";
+			description = "Yay! I just scored " + Player_Script.instance.getScore() + " in RIP Jellybean. Looking for challenges? Sign up for the grand one.";
 		}
 		else
 		{
